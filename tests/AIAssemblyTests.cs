@@ -12,10 +12,15 @@ namespace AIAssembly.Tests
 		private static readonly Vector3 start = new Vector3(-0.5f, 0, 0.2f), target = new Vector3(0.4f, 0, -0.1f);
 		private static readonly Vector3 left = new Vector3(-0.5f, 0, 0), right = new Vector3(0.5f, 0, 0);
 
+		private Vector3 At(float n)
+		{
+			return new Vector3(qua.ax * n * n + qua.bx * n + qua.cx, 0, qua.az * n * n + qua.bz * n + qua.cz);
+		}
+
 		private void AssertAt(float n, Vector3 expected)
 		{
-			Assert.Equal(expected.x, qua.ax * n * n + qua.bx * n + qua.cx, 4);
-			Assert.Equal(expected.z, qua.az * n * n + qua.bz * n + qua.cz, 4);
+			Assert.Equal(expected.x, At(n).x, 4);
+			Assert.Equal(expected.z, At(n).z, 4);
 		}
 
 		[Fact]
@@ -55,8 +60,8 @@ namespace AIAssembly.Tests
 			float least = float.MaxValue;
 			for (float n = 0; n <= qua.t; n += qua.t / 10000)
 			{
-				float x = qua.ax * n * n + qua.bx * n + qua.cx - ball.x, z = qua.az * n * n + qua.bz * n + qua.cz - ball.z;
-				least = Math.Min(least, x * x + z * z);
+				Vector3 d = At(n) - ball;
+				least = Math.Min(least, d.x * d.x + d.z * d.z);
 			}
 			Assert.True(ai.SolveQuadraticCrossBall(qua, ball, least * 1.001f));
 			Assert.False(ai.SolveQuadraticCrossBall(qua, ball, least * 0.999f));
