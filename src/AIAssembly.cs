@@ -64,8 +64,13 @@ namespace AIAssembly
 		private void SolveQuadratic(float a, float b, float c)
 		{
 			tempf = b * b - 4 * a * c;
+			// A zero a, as for a shot along a world axis, leaves the linear root.
+			if (a == 0)
+			{
+				tempf = tempf2 = -c / b;
+			}
 			// No real root: 1000000 lies outside any 0..Qua.t range, so no crossing is reported.
-			if (tempf < 0)
+			else if (tempf < 0)
 			{
 				tempf = tempf2 = 1000000;
 			}
