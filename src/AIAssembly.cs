@@ -76,7 +76,7 @@ namespace AIAssembly
 			}
 			else if (tempf == 0)
 			{
-				tempf = -b / (2 * a);
+				tempf = tempf2 = -b / (2 * a);
 			}
 			else
 			{
