@@ -38,11 +38,10 @@ namespace AIAssembly.Tests
 		{
 			ai.Quadratic(qua, left, 0.1f, right, drag, g);
 			Assert.False(ai.CheckQuadraticCrossWall(qua, -1.27f, 1.27f, -0.635f, 0.635f));
+			// Aimed along the x axis, the path has ax = 0 and reaches x = 0.3 at a linear root.
+			Assert.True(ai.CheckQuadraticCrossWall(qua, -1.27f, 0.3f, -0.635f, 0.635f));
 			ai.Quadratic(qua, left, 0.8f, right, drag, g);
 			Assert.True(ai.CheckQuadraticCrossWall(qua, -1.27f, 1.27f, -0.635f, 0.635f));
-			// Aimed along the x axis, the path has ax = 0 and reaches x = 0.3 at a linear root.
-			ai.Quadratic(qua, left, 0.1f, right, drag, g);
-			Assert.True(ai.CheckQuadraticCrossWall(qua, -1.27f, 0.3f, -0.635f, 0.635f));
 		}
 
 		[Fact]
