@@ -18,7 +18,7 @@ namespace AIAssembly
 		/// Results live in shared fields that every call overwrites, so read them before the next
 		/// solve.
 		/// </summary>
-		private void SolveThred(float k, float m, float n)
+		private void SolveCubic(float k, float m, float n)
 		{
 			p = (-k * k / 3) + m;
 			q = k / 3;
@@ -160,7 +160,7 @@ namespace AIAssembly
 		public bool SolveQuadraticCrossBall(Quadratic Qua, Vector3 ballPos, float d_2)
 		{
 			tempf = 2 * Qua.ax * Qua.ax + 2 * Qua.az * Qua.az;
-			SolveThred(3 * (Qua.ax * Qua.bx + Qua.az * Qua.bz) / tempf,
+			SolveCubic(3 * (Qua.ax * Qua.bx + Qua.az * Qua.bz) / tempf,
 					   (2 * (Qua.ax * Qua.cx + Qua.az * Qua.cz - Qua.ax * ballPos.x - Qua.az * ballPos.z) + Qua.bx *
 						Qua.bx + Qua.bz * Qua.bz) / tempf,
 					   (Qua.bx * Qua.cx + Qua.bz * Qua.cz - Qua.bx * ballPos.x - Qua.bz * ballPos.z) / tempf);
