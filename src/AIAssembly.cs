@@ -164,16 +164,16 @@ namespace AIAssembly
 					   (2 * (Qua.ax * Qua.cx + Qua.az * Qua.cz - Qua.ax * ballPos.x - Qua.az * ballPos.z) + Qua.bx *
 						Qua.bx + Qua.bz * Qua.bz) / tempf,
 					   (Qua.bx * Qua.cx + Qua.bz * Qua.cz - Qua.bx * ballPos.x - Qua.bz * ballPos.z) / tempf);
-			if (tempf > 0 && tempf <= Qua.t && CalculateAnsSrqDistanceLittleThanD2(ref tempf, Qua, ref ballPos, ref d_2))
+			if (tempf > 0 && tempf <= Qua.t && CalculateAnsSqrDistanceLittleThanD2(ref tempf, Qua, ref ballPos, ref d_2))
 				return true;
 			if (tempf2 > 0 && tempf2 <= Qua.t &&
-				CalculateAnsSrqDistanceLittleThanD2(ref tempf2, Qua, ref ballPos, ref d_2)) return true;
+				CalculateAnsSqrDistanceLittleThanD2(ref tempf2, Qua, ref ballPos, ref d_2)) return true;
 			if (tempf3 > 0 && tempf3 <= Qua.t &&
-				CalculateAnsSrqDistanceLittleThanD2(ref tempf3, Qua, ref ballPos, ref d_2)) return true;
+				CalculateAnsSqrDistanceLittleThanD2(ref tempf3, Qua, ref ballPos, ref d_2)) return true;
 			return false;
 		}
 
-		private bool CalculateAnsSrqDistanceLittleThanD2(ref float t, Quadratic Qua, ref Vector3 ballPos, ref float d_2)
+		private bool CalculateAnsSqrDistanceLittleThanD2(ref float t, Quadratic Qua, ref Vector3 ballPos, ref float d_2)
 		{
 			p = Qua.ax * t * t + Qua.bx * t + Qua.cx;
 			q = Qua.az * t * t + Qua.bz * t + Qua.cz;
