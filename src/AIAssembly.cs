@@ -135,9 +135,7 @@ namespace AIAssembly
 				v_4.normalized +
 				v_1.magnitude / (2 * t * Time.fixedDeltaTime) *
 				v_1.normalized;
-			float tx = 0.1f;
-			float tt = 2 * t / tx;
-			v_fi = v_start - tt * Time.fixedDeltaTime * drag * g * v_4.normalized;
+			v_fi = v_start - 2 * t / 0.1f * Time.fixedDeltaTime * drag * g * v_4.normalized;
 			tempf = radius * 3.14f / 180f;
 			w_start.x =
 				(-v_fi.z * 7 / 5 + v_start.z) /
